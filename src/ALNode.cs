@@ -100,7 +100,7 @@ namespace wPostGet_All
             count[2] = !string.IsNullOrWhiteSpace(HealthPb) ? 1 : 0;
             count[3] = !string.IsNullOrWhiteSpace(MedicalTreatment) ? 1 : 0;
             count[4] = !string.IsNullOrWhiteSpace(Allergy) ? 1 : 0;
-            count[5] = FoodRestrict != FoodRestriction.None ? 1 : 0;
+            count[5] = FoodRestrict != FoodRestriction.Normal ? 1 : 0;
             count[6] = !string.IsNullOrWhiteSpace(FoodSpecific) ? 1 : 0;
         }
 
@@ -128,7 +128,7 @@ namespace wPostGet_All
         public string MedicalTreatmentStr => MedicalTreatment;
 
         [JsonIgnore]
-        public string FoodRestrictStr => FoodRestrict != FoodRestriction.None ? FoodRestrict.GetDescription() : string.Empty;
+        public string FoodRestrictStr => FoodRestrict != FoodRestriction.Normal ? FoodRestrict.GetDescription() : string.Empty;
 
         [JsonIgnore]
         public string FoodSpecificStr => FoodSpecific;

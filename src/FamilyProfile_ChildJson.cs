@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using static System.Net.Mime.MediaTypeNames;
 using static wPostGet_All.FamilyProfile_Child_FoodJson;
 using Ext = AmiCommun.Ext;
-using peek = AmiCommun.peek;
 using hc = AmiLite.Enums;
 using uo = AmiLite.Enums;
 
@@ -402,7 +401,7 @@ namespace wPostGet_All
                 needsStr = $"<ul class='abo'><li>";
 
                 if (abosYes.Any())
-                    needsStr += string.Join("</li><li>", abosYes) + "</li>";
+                    needsStr += string.Join("</li><li>", abosYes) + (abosNo.Any() ? "</li><li class='abo'>" : "</li>");
 
                 if (abosNo.Any())
                     needsStr += string.Join(strAdd + $"</li><li class='abo'>", abosNo) + strAdd + $"</li>";

@@ -217,11 +217,11 @@ public class FamilyProfile_Child_HealthJson : ICloneable
 			OtherPbs.Clear();
 			if (timeLineAllergies != null)
 			{
-				foreach (var one in timeLineAllergies.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries))
+				foreach (var one in timeLineAllergies.Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
 				{
 					// Each line must hold " : " and allergy lines must also hold " => "; otherwise
-					// IndexOf returns -1 and Substring throws. Lines split only on CRLF, matching
-					// AppendLine on Windows.
+					// IndexOf returns -1 and Substring throws. Lines split on CRLF or LF, whichever
+					// AppendLine wrote.
 					var p1 = one.IndexOf(" : ");
 					var what = one.Substring(0, p1);
 					// Skips the 3 characters of " : ", so "Asthme : Oui" gives what "Asthme" and

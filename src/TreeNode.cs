@@ -239,13 +239,13 @@ namespace wPostGet_All
                 return node.Parent.Children[i];
             }
 
+            // Last child: climb to the nearest ancestor that has a next sibling; past the root
+            // there is none.
             var parent = node.Parent;
-            // Assigning null runs the Children setter, which returns right after the reference
-            // check, so the parent's children are kept and the line has no effect. The climb still
-            // ends because each recursive call moves one level up.
-            parent.Children = null; //to avoid loops
+            while (parent.Parent != null && parent.Parent.Children.IndexOf(parent) + 1 >= parent.Parent.Children.Count)
+                parent = parent.Parent;
 
-            return parent.GetNextDepthFirst();
+            return parent.Parent?.Children[parent.Parent.Children.IndexOf(parent) + 1];
         }
 
         /// <summary>

@@ -476,7 +476,7 @@ namespace wPostGet_All
 
         public string ToHtmlString()
         {
-            string txt = string.Join(" ", ContactList.Where(x=> x.IsValid()).Select(x => "<li>" + HttpUtility.HtmlEncode(x.Name) + " " + HttpUtility.HtmlEncode(x.Firstname) + " (" + x.ContactLink.Qualif.GetDescription() + ") : " + x.ContactLink.ChildRight.GetDescription() + "</li>").ToArray());
+            string txt = string.Join(" ", ContactList.Where(x=> x.IsValid()).Select(x => "<li>" + HttpUtility.HtmlEncode(x.Name) + " " + HttpUtility.HtmlEncode(x.Firstname) + " (" + x.ContactLink.Qualif.ToString() + ") : " + x.ContactLink.ChildRight.GetDescription() + "</li>").ToArray());
 
             // txt is a string, so Any() is true when at least one valid contact produced text.
             if (txt.Any()) txt = "<ul>" + txt + "</ul>";
