@@ -204,10 +204,11 @@ public class PaymentTransportMailTests
         to.Status_ = MailTo.MailUserStatus.WrongAddress;
         Assert.Equal(6, to.Status);
 
-        var named = new MailsFromToSelect_Model(1, 2, "a@example.org", "DURAND Marie", false);
+        // The select list holds its items as UTLite.BaseObject.
+        UTLite.BaseObject named = new MailsFromToSelect_Model(1, 2, "a@example.org", "DURAND Marie", false);
         Assert.Equal("DURAND Marie <span class=\"float-end\">[a@example.org]</span>", named.SelectedItemToString());
         Assert.Equal(named.SelectedItemToString(), named.UnselectedItemToString());
-        var unnamed = new MailsFromToSelect_Model(1, 2, "b@example.org", "", false);
+        UTLite.BaseObject unnamed = new MailsFromToSelect_Model(1, 2, "b@example.org", "", false);
         Assert.StartsWith("<span class=\"fst-italic\" style=\"font-weight:500;\">Famille hors filtre</span>", unnamed.UnselectedItemToString());
         Assert.EndsWith("[b@example.org]</span>", unnamed.SelectedItemToString());
 
