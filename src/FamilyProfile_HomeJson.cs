@@ -93,11 +93,11 @@ public class FamilyProfile_HomeJson
 	}
 
 	/// <summary>
-	/// Organisme holds a numeric id as text; Convert.ToInt32 throws on non-numeric text.
-	/// SingleOrDefault throws if two entries share the id.
+	/// Organisme holds a numeric id as text; an empty Organisme matches no organisation and gives null.
+	/// Convert.ToInt32 throws on other non-numeric text. SingleOrDefault throws if two entries share the id.
 	/// </summary>
 	public ObjetIdPlus SelectedOrg(ObjetIdPlus[] Organismes) =>
-			Organismes.Where(x => Convert.ToInt32(Organisme) == x.Id).SingleOrDefault();
+			Organismes.Where(x => Organisme != "" && Convert.ToInt32(Organisme) == x.Id).SingleOrDefault();
 
 	/// <summary>
 	/// The digits-only check always runs. The remaining checks apply only when MatriculeNeeded, and

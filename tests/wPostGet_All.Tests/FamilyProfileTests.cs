@@ -65,6 +65,9 @@ public class FamilyProfileTests
         Assert.Equal(["Foyer : Le numéro d'allocataire CAF doit contenir 7 chiffres"], WithParams(caf).GetErrorList(false));
         caf.Home.Organisme = "2";
         Assert.Empty(WithParams(caf).GetErrorList(false));
+        caf.Home.Matricule = "1234567";
+        caf.Home.Organisme = "";
+        Assert.Equal(["Foyer : Organisme non renseigné"], WithParams(caf).GetErrorList(false));
 
         var noNumber = CompleteFamily();
         noNumber.Childs[0].CafNbNeeded = CafNbEnum.Obligatoire;
