@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text;
 
 namespace wPostGet_All;
@@ -41,7 +42,7 @@ public class DuplicatesList
     public int Percentage => Duplicatespossible.Select(x => x.Percentage).Max();
 
     public DuplicatesList(bool fromFamily = true) => FromFamily = fromFamily;
-    public DuplicatesList()
+    public DuplicatesList() : this(true)
     {
     }
 
@@ -71,7 +72,7 @@ public class DuplicatesList
         StringBuilder sb = new();
         foreach (Duplicates re in Duplicatespossible)
         {
-            sb.Append($"Compte existant : <strong>{re.RespOrMail}</strong> :<br />");
+            sb.Append($"Compte existant : <strong>{WebUtility.HtmlEncode(re.RespOrMail)}</strong> :<br />");
             if (FromFamily)
             {
                 // A combined score above 85 is worded as a near-certain match.
@@ -88,8 +89,8 @@ public class DuplicatesList
                     sb.Append($"<small>Ce compte pourrait bien être associée à cette demande...");
             }
 
-            // Messages are inserted without HTML encoding.
-            sb.Append($"<ul class='m-0 p-0 text-danger'><li>{string.Join("</li><li>", re.DuplicatesPercentList.Select(x => x.Message))}</li></ul></small><br />");
+            // Messages are HTML-encoded, like the account.
+            sb.Append($"<ul class='m-0 p-0 text-danger'><li>{string.Join("</li><li>", re.DuplicatesPercentList.Select(x => WebUtility.HtmlEncode(x.Message)))}</li></ul></small><br />");
         }
 
         return sb.ToString();

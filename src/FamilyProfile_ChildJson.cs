@@ -43,10 +43,9 @@ namespace wPostGet_All
             set => _Firstname = value == null ? "" : Thread.CurrentThread.CurrentCulture.TextInfo.ToTitleCase(value).Trim();
         }
         /// <summary>
-        /// The XML serializer matches ShouldSerialize methods by exact property name; this one is
-        /// spelled "FirstName" against the property "Firstname".
+        /// The XML serializer matches ShouldSerialize methods by exact property name.
         /// </summary>
-        public bool ShouldSerializeFirstName() { return Firstname != ""; }
+        public bool ShouldSerializeFirstname() { return Firstname != ""; }
 
         [XmlAttribute("Birth")]
         public DateTime BirthDate { get; set; } = DateTime.MinValue;
@@ -251,10 +250,9 @@ namespace wPostGet_All
             OutAlone = outAlone;
             PicDeny = picDeny;
             Unborn = unborn;
-            // The card defaults are null, so omitting them here replaces the new() initializers
-            // with null and later HealthCard or FoodCard access throws.
-            HealthCard = healthCard!;
-            FoodCard = foodCard!;
+            // The card defaults are null; an omitted card keeps a new empty one.
+            HealthCard = healthCard ?? new();
+            FoodCard = foodCard ?? new();
             ProfileSchool = school;
             ProfileSchoolNextSeason = schoolNextSeason;
             AbosAndNeedsList = abosAndNeedsList;
@@ -385,7 +383,7 @@ namespace wPostGet_All
             var abos = (currentSeason ? AbosAndNeedsList?.AbosAndNeedsList : AbosAndNeedsListNextSeason?.AbosAndNeedsList);
             // The pending-validation tag is set only when Id is 0, meaning the child has not yet
             // been saved to the database.
-            var strAdd = (Id == 0 ? "" : $"<small class='text-warning ps-1'>(en attente de validation)</small>");
+            var strAdd = (Id == 0 ? $"<small class='text-warning ps-1'>(en attente de validation)</small>" : "");
             if (abos.HasRows())
             {
                 foreach (var abo in abos!)

@@ -149,10 +149,10 @@ public class FamilyProfile_Child_HealthJson : ICloneable
 
 	/// <summary>
 	/// Typed Clone is shallow: the copy shares the same Allergy instance, so editing its allergy
-	/// lists also changes the source. Only the ICloneable path gives the copy its own Allergy.
+	/// lists also changes the source. Only the ICloneable path gives the copy its own Allergy and lists.
 	/// </summary>
 	public FamilyProfile_Child_HealthJson Clone() => (FamilyProfile_Child_HealthJson)MemberwiseClone();
-	object ICloneable.Clone() { var n = (FamilyProfile_Child_HealthJson)MemberwiseClone(); n.Allergies = Allergies.Clone(); return n; }
+	object ICloneable.Clone() { var n = (FamilyProfile_Child_HealthJson)MemberwiseClone(); n.Allergies = (Allergy)((ICloneable)Allergies).Clone(); return n; }
 
 	[Serializable, TypeConverter(typeof(ExpandableObjectConverter))]
 	public class Allergy : ICloneable

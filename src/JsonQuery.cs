@@ -85,7 +85,8 @@ namespace wPostGet_All
             {
                 errors.Add("Merci de renseigner le type de trajet de la ligne");
             }
-            if(errors.Any())
+            // A stop without a passing time has the unset DateTime as its key.
+            if(Trajet.ContainsKey(DateTime.MinValue))
             {
                 errors.Add("Merci de renseigner les heures de passage pour chaque arrêt");
             }

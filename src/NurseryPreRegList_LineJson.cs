@@ -77,8 +77,8 @@ namespace wPostGet_All
                     localColor = "text-success";
                     break;
                 case Commission_State.Refused:
-                    // No colour is set for this state, so localColor keeps its earlier value.
                     localStatusText = "Annulée";
+                    localColor = "text-danger";
                     break;
                 case Commission_State.Wait_Family_Report:
                     localStatusText = "Attente report famille";

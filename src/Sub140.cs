@@ -149,7 +149,7 @@ namespace wPostGet_All
         [XmlAttribute("SharedCustody")]
         public bool GardeAlterne { get; set; }
 
-        public bool ShouldSerializeGardeAlternee()
+        public bool ShouldSerializeGardeAlterne()
         {
             return this.GardeAlterne;
         }
@@ -157,7 +157,7 @@ namespace wPostGet_All
         [XmlAttribute("Commentary")]
         public string Commentaires { get; set; }
 
-        public bool ShouldSerializeCommentary()
+        public bool ShouldSerializeCommentaires()
         {
             return this.Commentaires != "";
         }
@@ -326,7 +326,7 @@ namespace wPostGet_All
 
         [XmlAttribute("ValidationDate")]
         public DateTime DateValidation { get; set; }
-        public bool ShouldSerializeHour()
+        public bool ShouldSerializeDateValidation()
         {
             return this.DateValidation > DateTime.MinValue;
         }
@@ -334,7 +334,7 @@ namespace wPostGet_All
 
         [XmlAttribute("ValidationIP")]
         public string IP { get; set; }
-        public bool ShouldSerializeLine()
+        public bool ShouldSerializeIP()
         {
             return this.IP != "";
         }
@@ -353,7 +353,7 @@ namespace wPostGet_All
         /// Normal price is the default and is not written. Only the reduced or non-entitled types
         /// appear in the XML.
         /// </summary>
-        public bool ShouldSerializePriceType()
+        public bool ShouldSerializePricetype()
         {
             return this.Pricetype != PriceType.Normal;
         }

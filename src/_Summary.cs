@@ -496,11 +496,7 @@ namespace wPostGet_All
         [XmlAttribute("Adm")]
         public AmiLite.Enums.NonOui AdministrativeContact { get; set; } // Personne responsable administrativement
 
-        /// <summary>
-        /// The lower-case "s" in "Shouldserialize" does not match the
-        /// ShouldSerialize&lt;Property&gt; naming that XmlSerializer looks for.
-        /// </summary>
-        public bool ShouldserializeAdministrativeContact()
+        public bool ShouldSerializeAdministrativeContact()
         {
             return AdministrativeContact != AmiLite.Enums.NonOui.Non;
         }        
@@ -508,6 +504,10 @@ namespace wPostGet_All
         [XmlAttribute]
         public int Qualif { get; set; } = 18;
 
+        /// <summary>
+        /// The lower-case "s" keeps XmlSerializer from matching it, so Qualif is always written: a
+        /// left-out 0 would read back as the default 18.
+        /// </summary>
         public bool ShouldserializeQualif()
         {
             return Qualif > 0;
@@ -516,7 +516,7 @@ namespace wPostGet_All
         [XmlAttribute]
         public string QualifNew { get; set; }
 
-        public bool ShouldserializeQualifNew()
+        public bool ShouldSerializeQualifNew()
         {
             return !string.IsNullOrWhiteSpace(QualifNew);
         }
@@ -524,7 +524,7 @@ namespace wPostGet_All
         [XmlAttribute]
         public string Comment { get; set; }
 
-        public bool ShouldserializeComment()
+        public bool ShouldSerializeComment()
         {
             return !string.IsNullOrWhiteSpace(Comment);
         }
@@ -532,7 +532,7 @@ namespace wPostGet_All
         [XmlAttribute]
         public ChildRightEnum ChildRight { get; set; } // sortie enfant
 
-        public bool ShouldserializeChildRight()
+        public bool ShouldSerializeChildRight()
         {
             return ChildRight != ChildRightEnum.Contacter_Emmener;
         }
@@ -567,8 +567,9 @@ namespace wPostGet_All
             {
                 MemoryStream ms = new MemoryStream();
                 // Reads at most 20,000,000 bytes; OpenReadStream throws when the file is larger.
-                // The whole file is buffered in memory.
-                await fileToUpload.OpenReadStream(20 * 1000 * 1000, new CancellationToken()).CopyToAsync(ms);
+                // The whole file is buffered in memory, and the upload stream is disposed.
+                await using var upload = fileToUpload.OpenReadStream(20 * 1000 * 1000, new CancellationToken());
+                await upload.CopyToAsync(ms);
                 Data = ms.ToArray();
                 // Path.GetFileName keeps only the last segment of the browser-supplied name.
                 FullName = Path.GetFileName(fileToUpload.Name);

@@ -50,11 +50,10 @@ namespace wPostGet_All
 			}
 			set
 			{
-				// The setter reads only the last character as the line number, so it round-trips
-				// with the getter for lines 0 to 9 only: "Ligne 12" would set 2. Any value other
-				// than the exact main-activity label must end with a digit, or Convert.ToInt32
-				// throws.
-				LineIndex = value == "Activité principale" ? 0 : Convert.ToInt32(value.Last().ToString());
+				// The setter reads the number after the last space, so "Ligne 12" sets 12. Any
+				// value other than the exact main-activity label must end with that number, or
+				// Convert.ToInt32 throws.
+				LineIndex = value == "Activité principale" ? 0 : Convert.ToInt32(value.Split(' ').Last());
 			}
 		}
 
@@ -582,19 +581,19 @@ namespace wPostGet_All
 		public override string UnselectedItemToString()
 		{
 			// Entries without a name are families outside the current filter and get a placeholder
-			// label. Email is concatenated raw into HTML and throws if it is null.
+			// label. Name and email are HTML-encoded; Email.ToString() throws if it is null.
 			if (string.IsNullOrEmpty(FullName))
-				return "<span class=\"fst-italic\" style=\"font-weight:500;\">Famille hors filtre</span><span class=\"float-end\">[" + Email.ToString() + "]</span>";
+				return "<span class=\"fst-italic\" style=\"font-weight:500;\">Famille hors filtre</span><span class=\"float-end\">[" + HttpUtility.HtmlEncode(Email.ToString()) + "]</span>";
 
-			return FullName + " <span class=\"float-end\">[" + Email.ToString() + "]</span>";
+			return HttpUtility.HtmlEncode(FullName) + " <span class=\"float-end\">[" + HttpUtility.HtmlEncode(Email.ToString()) + "]</span>";
 		}
 
 		public override string SelectedItemToString()
 		{
 			if (string.IsNullOrEmpty(FullName))
-				return "<span class=\"fst-italic\" style=\"font-weight:500;\">Famille hors filtre</span><span class=\"float-end\">[" + Email.ToString() + "]</span>";
+				return "<span class=\"fst-italic\" style=\"font-weight:500;\">Famille hors filtre</span><span class=\"float-end\">[" + HttpUtility.HtmlEncode(Email.ToString()) + "]</span>";
 
-			return FullName + " <span class=\"float-end\">[" + Email.ToString() + "]</span>";
+			return HttpUtility.HtmlEncode(FullName) + " <span class=\"float-end\">[" + HttpUtility.HtmlEncode(Email.ToString()) + "]</span>";
 		}
 
 	}

@@ -138,6 +138,8 @@ public class FamilyProfileTests
         Assert.Equal("Situation familiale : <strong>Marié(e)</strong><br />Organisme : <strong>CAF (1234567)</strong><br />", home.Summary(Organismes));
         home.Organisme = "9";
         Assert.Contains("Organisme : <strong>inconnu (1234567)", home.Summary(Organismes));
+        home.Organisme = "";
+        Assert.Contains("Organisme : <strong>inconnu (1234567)", home.Summary(Organismes));
     }
 
     [Fact]
@@ -153,11 +155,15 @@ public class FamilyProfileTests
         var summary = child.SummaryChildSchoolsNeeds("2024-2025", "2025-2026");
         Assert.StartsWith("<strong>DURAND Emma</strong> (garçon)", summary);
         Assert.Contains("<strong>Saison 2024-2025 :</strong><br />Ecole : <strong>Jules Ferry</strong><br /><ul class='abo'><li>Cantine PSU<small class='text-warning'", summary);
-        Assert.Contains("Préinscription</small></li><li class='abo'>Garderie</li></ul>", summary);
+        Assert.Contains("Préinscription</small></li><li class='abo'>Garderie<small class='text-warning ps-1'>(en attente de validation)</small></li></ul>", summary);
+        child.Id = 5;
+        Assert.Contains("Préinscription</small></li><li class='abo'>Garderie</li></ul>", child.SummaryChildSchoolsNeeds("2024-2025", "2025-2026"));
         Assert.EndsWith("<strong>Saison 2025-2026 :</strong> (vide)", summary);
 
         Assert.Contains("- non validée par la famille -", child.Summary_Health());
         Assert.Contains("- non validée par la famille -", child.Summary_Food());
+        var built = new FamilyProfile_ChildJson("Durand", "Léo", new DateTime(2018, 3, 1), Gender.Garcon, NonOui.Non, NonOui.Non, NonOui.Non);
+        Assert.Contains("- non validée par la famille -", built.Summary_Health() + built.Summary_Food());
 
         child.HealthCard.ValidatedByFamily = NonOui.Oui;
         child.HealthCard.Dr = "Petit";
@@ -247,6 +253,9 @@ public class FamilyProfileTests
         Assert.Equal(["Guêpe => Appeler le 15"], read.OtherPbs.Select(x => x.ToString()));
         read.AllergyFillFrom("Asthme : Non\r\nAllergie_Autre : Pollen => Masque\r\n");
         Assert.Equal((NonOui.Non, "Pollen"), (read.Asthme, read.OtherPbs.Single().Pb));
+        var sheet = new FamilyProfile_Child_HealthJson { Allergies = read };
+        ((FamilyProfile_Child_HealthJson)((ICloneable)sheet).Clone()).Allergies.AllergyFillFrom("");
+        Assert.Equal("Pollen", read.OtherPbs.Single().Pb);
 
         var card = new FamilyProfile_Child_HealthJson { Allergies = allergy, Dr = " Petit ", PAI = "Trousse <urgence> ", MDPH = NonOui.Oui };
         card.Allergies.FoodPbs.Add(new AllergyPbSol { Pb = "  ", Solution = "rien" });

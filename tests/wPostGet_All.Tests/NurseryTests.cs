@@ -232,7 +232,7 @@ public class NurseryTests
         }
         line.CommissionState = Commission_State.Refused;
         line.Fill();
-        Assert.Equal(("Annulée", "text-warning"), (line.localStatusText, line.localColor));
+        Assert.Equal(("Annulée", "text-danger"), (line.localStatusText, line.localColor));
 
         var item = new NurseryPreRegHisto_ItemJson { DateC = DateTime.Now.AddMinutes(-5) };
         Assert.Equal("à l'instant", item.DateC_(true));

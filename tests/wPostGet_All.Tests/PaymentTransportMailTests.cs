@@ -90,7 +90,9 @@ public class PaymentTransportMailTests
             ["Merci de renseigner le nom de la ligne.", "Merci de renseigner le transporteur", "Merci de renseigner un trajet pour la ligne",
              "Merci de renseigner le type de trajet de la ligne", "Merci de renseigner les heures de passage pour chaque arrêt"],
             new Ligne(2, "", new Dictionary<DateTime, ArretBus> { [DateTime.MinValue] = stopA }, PathType.None, "").GetListError());
-        Assert.Equal(2, new Ligne(3, "L3", new ObjetId("", 3), route, PathType.PM, "").GetListError().Count);
+        Assert.Equal(["Merci de renseigner le transporteur"], new Ligne(3, "L3", new ObjetId("", 3), route, PathType.PM, "").GetListError());
+        Assert.Equal(["Merci de renseigner les heures de passage pour chaque arrêt"],
+            new Ligne(4, "L4", new ObjetId("Cars du Rhône", 3), new Dictionary<DateTime, ArretBus> { [DateTime.MinValue] = stopA, [new DateTime(1, 1, 1, 7, 50, 0)] = stopB }, PathType.AM, "").GetListError());
 
         var atEight = stopA.Clone(new DateTime(1, 1, 1, 8, 0, 0));
         Assert.Equal(("Mairie", 8, DateTime.MinValue), (atEight.Nom, atEight.Hour.Hour, stopA.Hour));
@@ -208,6 +210,7 @@ public class PaymentTransportMailTests
         UTLite.BaseObject named = new MailsFromToSelect_Model(1, 2, "a@example.org", "DURAND Marie", false);
         Assert.Equal("DURAND Marie <span class=\"float-end\">[a@example.org]</span>", named.SelectedItemToString());
         Assert.Equal(named.SelectedItemToString(), named.UnselectedItemToString());
+        Assert.Equal("D &lt;b&gt; <span class=\"float-end\">[c&lt;i&gt;@example.org]</span>", new MailsFromToSelect_Model(1, 2, "c<i>@example.org", "D <b>", false).UnselectedItemToString());
         UTLite.BaseObject unnamed = new MailsFromToSelect_Model(1, 2, "b@example.org", "", false);
         Assert.StartsWith("<span class=\"fst-italic\" style=\"font-weight:500;\">Famille hors filtre</span>", unnamed.UnselectedItemToString());
         Assert.EndsWith("[b@example.org]</span>", unnamed.SelectedItemToString());

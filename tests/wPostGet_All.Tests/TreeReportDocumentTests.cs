@@ -180,7 +180,7 @@ public class TreeReportDocumentTests
     [Fact]
     public void DuplicateAccountReport()
     {
-        var family = new DuplicatesList(true);
+        var family = new DuplicatesList();
         family.Fill("durand@example.org", Duplicates.DuplicateValue.resp_name, "Même nom", 50);
         Assert.Equal(50, family.Percentage);
         Assert.Contains("<small>Ce compte pourrait bien être à vous :", family.ToString());
@@ -190,8 +190,8 @@ public class TreeReportDocumentTests
         Assert.Equal([2, 1], family.Duplicatespossible.Select(x => x.DuplicatesPercentList.Count));
         Assert.Equal(90, family.Percentage);
         Assert.Equal(
-            "Compte existant : <strong>durand@example.org</strong> :<br /><small>Ce compte pourrait bien être à vous :<ul class='m-0 p-0 text-danger'><li>Même nom</li><li>Même téléphone</li></ul></small><br />" +
-            "Compte existant : <strong>martin@example.org</strong> :<br /><small><u>Il est fort probable que ce compte soit le vôtre</u> :<ul class='m-0 p-0 text-danger'><li>Même numéro CAF</li></ul></small><br />",
+            "Compte existant : <strong>durand@example.org</strong> :<br /><small>Ce compte pourrait bien être à vous :<ul class='m-0 p-0 text-danger'><li>M&#234;me nom</li><li>M&#234;me t&#233;l&#233;phone</li></ul></small><br />" +
+            "Compte existant : <strong>martin@example.org</strong> :<br /><small><u>Il est fort probable que ce compte soit le vôtre</u> :<ul class='m-0 p-0 text-danger'><li>M&#234;me num&#233;ro CAF</li></ul></small><br />",
             family.ToString());
         family.Fill("durand@example.org", Duplicates.DuplicateValue.child_name, "Même enfant", 100);
         Assert.Equal(100, family.Duplicatespossible[0].Percentage);
@@ -201,6 +201,9 @@ public class TreeReportDocumentTests
         Assert.Contains("<small>Ce compte est <strong>probablement</strong> celui correspondant à cette demande !", staff.ToString());
         staff.Duplicatespossible[0].DuplicatesPercentList[0].Percentage = 85;
         Assert.Contains("<small>Ce compte pourrait bien être associée à cette demande...", staff.ToString());
+        staff.Fill("<b>x@example.org</b>", Duplicates.DuplicateValue.resp_name, "Nom <script>", 50);
+        Assert.Contains("Compte existant : <strong>&lt;b&gt;x@example.org&lt;/b&gt;</strong> :<br />", staff.ToString());
+        Assert.Contains("<li>Nom &lt;script&gt;</li>", staff.ToString());
     }
 
     class BrowserFile(string name, byte[] content) : IBrowserFile
