@@ -6,8 +6,7 @@ using System.Xml.Serialization;
 using static System.Net.Mime.MediaTypeNames;
 using static wPostGet_All.FamilyProfile_Child_FoodJson;
 using Ext = AmiCommun.Ext;
-using hc = AmiLite.Enums;
-using uo = AmiLite.Enums;
+using AmiLite.Enums;
 
 namespace wPostGet_All
 {
@@ -65,27 +64,27 @@ namespace wPostGet_All
         }
 
         [XmlAttribute("Gender")]
-        public hc.Gender Gender { get; set; }
+        public Gender Gender { get; set; }
         /// <summary>
         /// Garcon is treated as the default here: it is omitted from the XML and reads back as the
         /// enum's default value.
         /// </summary>
-        public bool ShouldSerializeGender() { return Gender != hc.Gender.Garcon; }
+        public bool ShouldSerializeGender() { return Gender != Gender.Garcon; }
 
         [XmlAttribute("OutAlone")]
-        public hc.NonOui OutAlone { get; set; }
-        public bool ShouldSerializeOutAlone() { return OutAlone == hc.NonOui.Oui; }
+        public NonOui OutAlone { get; set; }
+        public bool ShouldSerializeOutAlone() { return OutAlone == NonOui.Oui; }
 
         [XmlAttribute("PicDeny")]
-        public hc.NonOui PicDeny { get; set; }
-        public bool ShouldSerializePicDeny() { return PicDeny == hc.NonOui.Oui; }
+        public NonOui PicDeny { get; set; }
+        public bool ShouldSerializePicDeny() { return PicDeny == NonOui.Oui; }
 
         [XmlAttribute("Guid")]
         public string? ShortGuid { get; set; }
 
         [XmlAttribute("Unborn")]
-        public hc.NonOui Unborn { get; set; }
-        public bool ShouldSerializeUnborn() { return Unborn == hc.NonOui.Oui; }
+        public NonOui Unborn { get; set; }
+        public bool ShouldSerializeUnborn() { return Unborn == NonOui.Oui; }
 
 
         /// <summary>
@@ -179,7 +178,7 @@ namespace wPostGet_All
 
         [XmlIgnore]
         [Browsable(false)]
-        public hc.FilesType[]? FilesMissing { get; set; }
+        public FilesType[]? FilesMissing { get; set; }
 
         [XmlIgnore]
         [Browsable(false)]
@@ -187,18 +186,18 @@ namespace wPostGet_All
 
         [XmlIgnore]
         [Browsable(false)]
-        public hc.CafNbEnum CafNbNeeded { get; set; }
+        public CafNbEnum CafNbNeeded { get; set; }
 
         /// <summary>
         /// Health and food cards reach the XML only once the family has validated them; unvalidated
         /// card content is dropped on an XML round trip.
         /// </summary>
         public FamilyProfile_Child_HealthJson HealthCard { get; set; } = new();
-        public bool ShouldSerializeHealthCard() { return HealthCard.ValidatedByFamily == hc.NonOui.Oui; }
+        public bool ShouldSerializeHealthCard() { return HealthCard.ValidatedByFamily == NonOui.Oui; }
 
 
         public FamilyProfile_Child_FoodJson FoodCard { get; set; } = new();
-        public bool ShouldSerializeFoodCard() { return FoodCard.ValidatedByFamily == hc.NonOui.Oui; }
+        public bool ShouldSerializeFoodCard() { return FoodCard.ValidatedByFamily == NonOui.Oui; }
 
 
         [XmlIgnore]
@@ -224,10 +223,10 @@ namespace wPostGet_All
         public FamilyProfile_ChildJson(string name
             , string firstname
             , DateTime birthDate
-            , hc.Gender gender
-            , hc.NonOui outAlone
-            , hc.NonOui picDeny
-            , hc.NonOui unborn
+            , Gender gender
+            , NonOui outAlone
+            , NonOui picDeny
+            , NonOui unborn
             , FamilyProfile_Child_HealthJson healthCard = null!
             , FamilyProfile_Child_FoodJson foodCard = null!
             , int id = 0
@@ -238,7 +237,7 @@ namespace wPostGet_All
             , bool healthCardNeeded = false
             , bool foodCardNeeded = false
             , bool contactsCardneeded = false
-            , hc.CafNbEnum cafNbNeeded = hc.CafNbEnum.Inutile
+            , CafNbEnum cafNbNeeded = CafNbEnum.Inutile
             , string guid = ""
             )
         {
@@ -324,13 +323,13 @@ namespace wPostGet_All
             {
                 if (HealthCardNeeded != false)
                 {
-                    if (HealthCard.ValidatedByFamily == hc.NonOui.Non)
+                    if (HealthCard.ValidatedByFamily == NonOui.Non)
                         ret.Add(entityStr + "Fiche sanitaire non validée");
                     else if (String.IsNullOrEmpty(HealthCard.Dr) || String.IsNullOrEmpty(HealthCard.DrPhone))
                         ret.Add(entityStr + "Fiche sanitaire incomplète");
                 }
 
-                if (FoodCardNeeded != false && FoodCard.ValidatedByFamily == hc.NonOui.Non)
+                if (FoodCardNeeded != false && FoodCard.ValidatedByFamily == NonOui.Non)
                     ret.Add(entityStr + "Fiche restauration non validée");
             }
 
@@ -357,10 +356,10 @@ namespace wPostGet_All
 
         public string Summary_Child()
         {
-            var pic = PicDeny == hc.NonOui.Oui ? "Non" : "Oui";
+            var pic = PicDeny == NonOui.Oui ? "Non" : "Oui";
 
-            return $"<strong>{System.Net.WebUtility.HtmlEncode(Name)} {System.Net.WebUtility.HtmlEncode(Firstname)}</strong> ({(Gender == hc.Gender.Garcon ? "garçon" : "fille")})" +
-                $"<br />{(Unborn == hc.NonOui.Oui ? "Naissance estimée le " : "Né(e) le ")}{BirthDate.ToShortDateString()}" +
+            return $"<strong>{System.Net.WebUtility.HtmlEncode(Name)} {System.Net.WebUtility.HtmlEncode(Firstname)}</strong> ({(Gender == Gender.Garcon ? "garçon" : "fille")})" +
+                $"<br />{(Unborn == NonOui.Oui ? "Naissance estimée le " : "Né(e) le ")}{BirthDate.ToShortDateString()}" +
                 $"<br />" + $"Sortie seul : {OutAlone.ToString()}" +
                 $"<br />" + $"Photos, vidéos : {pic}" + $"<br />";
         }
@@ -445,7 +444,7 @@ namespace wPostGet_All
 
     public class FamilyProfile_ChildAndSeason
     {
-        public hc.CurrentNextPrevSeason Season { get; set; }
+        public CurrentNextPrevSeason Season { get; set; }
         public FamilyProfile_ChildJson Child { get; set; }
 
         // CONSTRUCTORS

@@ -2,8 +2,7 @@ using AmiCommun;
 using System.ComponentModel;
 using System.Text.Json.Serialization;
 using System.Xml.Serialization;
-using hc = AmiLite.Enums;
-using uo = AmiLite.Enums;
+using AmiLite.Enums;
 using ExtCommun = AmiCommun.Ext;
 
 namespace wPostGet_All
@@ -34,8 +33,8 @@ namespace wPostGet_All
         public bool ShouldSerializeSpec() { return String.IsNullOrEmpty(Spec) == false; }
 
         [XmlAttribute("Validated")] [Browsable(false)]
-        public hc.NonOui ValidatedByFamily { get; set; }
-        public bool ShouldSerializeValidatedByFamily() { return ValidatedByFamily == hc.NonOui.Oui;  }
+        public NonOui ValidatedByFamily { get; set; }
+        public bool ShouldSerializeValidatedByFamily() { return ValidatedByFamily == NonOui.Oui;  }
 
         [XmlIgnore]
         [Browsable(false)]
@@ -65,7 +64,7 @@ namespace wPostGet_All
             string s = "";
             // Returns "" for an unvalidated card; the child summary depends on this to show its
             // "not validated" notice.
-            if (ValidatedByFamily == hc.NonOui.Non) return "";
+            if (ValidatedByFamily == NonOui.Non) return "";
 
             if (Restrict != 0)
                 s += ("Restriction alimentaires : " + Restrict.GetDescription() + "<br />");
