@@ -135,16 +135,16 @@ public class ActivityChangesListJson : List<ActivityChangeJson>
     /// </summary>
     public void Add(Base_StrInt service, ActivityChangeJson.ActionEnum action, int idE, string txt = "")
     {
-        ActivityChangeJson r = this.Where(x => x.Service.Int == service.Int).FirstOrDefault();
-        if (r == null)
+        ActivityChangeJson serviceGroup = this.Where(x => x.Service.Int == service.Int).FirstOrDefault();
+        if (serviceGroup == null)
         {
-            r = new ActivityChangeJson(service);
-            Add(r);
+            serviceGroup = new ActivityChangeJson(service);
+            Add(serviceGroup);
         }
-        ActivityChangeJson child = r.Children.Where(x => x.IdE == idE && x.Action == action && x.Description == txt).FirstOrDefault();
+        ActivityChangeJson child = serviceGroup.Children.Where(x => x.IdE == idE && x.Action == action && x.Description == txt).FirstOrDefault();
         if (child == null)
         {
-            r.Children.Add(new ActivityChangeJson { Action = action, IdE = idE, Description = txt });
+            serviceGroup.Children.Add(new ActivityChangeJson { Action = action, IdE = idE, Description = txt });
         }
     }
     /// <summary>
@@ -153,12 +153,12 @@ public class ActivityChangesListJson : List<ActivityChangeJson>
     /// </summary>
     public void Add(Base_StrInt service, ActivityChangeJson change)
     {
-        ActivityChangeJson r = this.Where(x => x.Service.Int == service.Int).FirstOrDefault();
-        if (r == null)
+        ActivityChangeJson serviceGroup = this.Where(x => x.Service.Int == service.Int).FirstOrDefault();
+        if (serviceGroup == null)
         {
-            r = new ActivityChangeJson(service);
-            Add(r);
+            serviceGroup = new ActivityChangeJson(service);
+            Add(serviceGroup);
         }
-        r.Children.Add(change);
+        serviceGroup.Children.Add(change);
     }
 }

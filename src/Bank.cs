@@ -124,37 +124,37 @@ public static class Bank
         /// </summary>
         public BankRef(string refObjet)
         {
-            string[] a = refObjet.Split(' ');
-            switch (a[0])
+            string[] parts = refObjet.Split(' ');
+            switch (parts[0])
             {
                 case "WBDT":
                     {
                         ReturnType = Objtype.WBDT;
-                        wCashId = Convert.ToInt32(a[1]);
-                        InvoiceId = Convert.ToInt32(a[2]);
+                        wCashId = Convert.ToInt32(parts[1]);
+                        InvoiceId = Convert.ToInt32(parts[2]);
                         wInvoiceId = 0;
                         break;
                     }
                 case "WBDTS":
                     {
                         ReturnType = Objtype.WBDTS;
-                        wCashId = Convert.ToInt32(a[1]);
-                        InvoiceId = Convert.ToInt32(a[2]);
+                        wCashId = Convert.ToInt32(parts[1]);
+                        InvoiceId = Convert.ToInt32(parts[2]);
                         wInvoiceId = 0;
                         break;
                     }
                 case "WBP":
                     {
                         ReturnType = Objtype.WBP;
-                        wCashId = Convert.ToInt32(a[1]);
+                        wCashId = Convert.ToInt32(parts[1]);
                         InvoiceId = 0;
-                        wInvoiceId = Convert.ToInt32(a[2]);
+                        wInvoiceId = Convert.ToInt32(parts[2]);
                         break;
                     }
                 case "WACTIVATION":
                     {
                         ReturnType = Objtype.WACTIVATION;
-                        wCashId = Convert.ToInt32(a[1]);
+                        wCashId = Convert.ToInt32(parts[1]);
                         InvoiceId = 0;
                         wInvoiceId = 0;
                         break;
@@ -162,7 +162,7 @@ public static class Bank
                 case "WBBR":
                     {
                         ReturnType = Objtype.WBBR;
-                        wCashId = Convert.ToInt32(a[1]);
+                        wCashId = Convert.ToInt32(parts[1]);
                         InvoiceId = 0;
                         wInvoiceId = 0;
                         break;
@@ -170,7 +170,7 @@ public static class Bank
                 default:
                     {
                         ReturnType = Objtype.WBB;
-                        wCashId = Convert.ToInt32(a[1]);
+                        wCashId = Convert.ToInt32(parts[1]);
                         InvoiceId = 0;
                         wInvoiceId = 0;
                         break;

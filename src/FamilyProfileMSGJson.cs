@@ -70,27 +70,27 @@ public class DuplicatesList
     public override string ToString()
     {
         StringBuilder sb = new();
-        foreach (Duplicates re in Duplicatespossible)
+        foreach (Duplicates duplicate in Duplicatespossible)
         {
-            sb.Append($"Compte existant : <strong>{WebUtility.HtmlEncode(re.RespOrMail)}</strong> :<br />");
+            sb.Append($"Compte existant : <strong>{WebUtility.HtmlEncode(duplicate.RespOrMail)}</strong> :<br />");
             if (FromFamily)
             {
                 // A combined score above 85 is worded as a near-certain match.
-                if (re.Percentage > 85)
+                if (duplicate.Percentage > 85)
                     sb.Append($"<small><u>Il est fort probable que ce compte soit le vôtre</u> :");
                 else
                     sb.Append($"<small>Ce compte pourrait bien être à vous :");
             }
             else
             {
-                if (re.Percentage > 85)
+                if (duplicate.Percentage > 85)
                     sb.Append($"<small>Ce compte est <strong>probablement</strong> celui correspondant à cette demande !");
                 else
                     sb.Append($"<small>Ce compte pourrait bien être associée à cette demande...");
             }
 
             // Messages are HTML-encoded, like the account.
-            sb.Append($"<ul class='m-0 p-0 text-danger'><li>{string.Join("</li><li>", re.DuplicatesPercentList.Select(x => WebUtility.HtmlEncode(x.Message)))}</li></ul></small><br />");
+            sb.Append($"<ul class='m-0 p-0 text-danger'><li>{string.Join("</li><li>", duplicate.DuplicatesPercentList.Select(x => WebUtility.HtmlEncode(x.Message)))}</li></ul></small><br />");
         }
 
         return sb.ToString();

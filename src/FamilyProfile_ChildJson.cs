@@ -370,11 +370,11 @@ namespace wPostGet_All
         /// </summary>
         public string Summary_SchoolAndNeeds(string SeasonLabel, bool currentSeason)
         {
-            string scoolStr = "";
+            string schoolStr = "";
             string needsStr = "";
 
             if ( (currentSeason ? ProfileSchool : ProfileSchoolNextSeason)?.School > 0)
-                scoolStr = $"Ecole : <strong>" + (currentSeason ? ProfileSchool : ProfileSchoolNextSeason)!.SchoolName + "</strong><br />";
+                schoolStr = $"Ecole : <strong>" + (currentSeason ? ProfileSchool : ProfileSchoolNextSeason)!.SchoolName + "</strong><br />";
 
 
             var abosYes = new List<string>();
@@ -382,7 +382,7 @@ namespace wPostGet_All
             var abos = (currentSeason ? AbosAndNeedsList?.AbosAndNeedsList : AbosAndNeedsListNextSeason?.AbosAndNeedsList);
             // The pending-validation tag is set only when Id is 0, meaning the child has not yet
             // been saved to the database.
-            var strAdd = (Id == 0 ? $"<small class='text-warning ps-1'>(en attente de validation)</small>" : "");
+            var pendingTag = (Id == 0 ? $"<small class='text-warning ps-1'>(en attente de validation)</small>" : "");
             if (abos.HasRows())
             {
                 foreach (var abo in abos!)
@@ -401,16 +401,16 @@ namespace wPostGet_All
                     needsStr += string.Join("</li><li>", abosYes) + (abosNo.Any() ? "</li><li class='abo'>" : "</li>");
 
                 if (abosNo.Any())
-                    needsStr += string.Join(strAdd + $"</li><li class='abo'>", abosNo) + strAdd + $"</li>";
+                    needsStr += string.Join(pendingTag + $"</li><li class='abo'>", abosNo) + pendingTag + $"</li>";
 
                 needsStr += $"</ul>";
 
             }
 
-            if (scoolStr == "" && needsStr == "")
+            if (schoolStr == "" && needsStr == "")
                 return $"<strong>Saison {SeasonLabel} :</strong> (vide)";
             else
-                return $"<strong>Saison {SeasonLabel} :</strong><br />{scoolStr}{needsStr}";
+                return $"<strong>Saison {SeasonLabel} :</strong><br />{schoolStr}{needsStr}";
         }
 
 

@@ -57,10 +57,10 @@ namespace wPostGet_All
         public List<string> GetErrorList(bool isManager)
         {
             // Returns null when no organisation matches. That counts as not CAF.
-            AmiLite.ObjetIdPlus Org = FamilyProfile.Home.SelectedOrg(Organismes);
+            AmiLite.ObjetIdPlus org = FamilyProfile.Home.SelectedOrg(Organismes);
 
             // Si Id = 1, c'est CAF tout autre chose sera CMSA pour imposer X5.1
-            return FamilyProfilesJson.GetErrorList(FamilyProfile, Org != null && Org.Id == 1, FamilyProfile.CafNbNeeded() != AmiLite.Enums.CafNbEnum.Rien, isManager);
+            return FamilyProfilesJson.GetErrorList(FamilyProfile, org != null && org.Id == 1, FamilyProfile.CafNbNeeded() != AmiLite.Enums.CafNbEnum.Rien, isManager);
         }
     }
 }

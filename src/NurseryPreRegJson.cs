@@ -189,12 +189,12 @@ namespace wPostGet_All
                     // beginDateMin. Mode 1 adds the hint to contact the structure directly.
                     if (isAssmatOnly==false && interCommission_normal0_msg1_no2 > 0 && BeginDate < beginDateMin)
                     {
-                        var rtrn = $"Les préinscriptions depuis le portail concernent les besoins d'accueils à partir du {beginDateMin.ToShortDateString()} :<br />" +
+                        var message = $"Les préinscriptions depuis le portail concernent les besoins d'accueils à partir du {beginDateMin.ToShortDateString()} :<br />" +
                           $"Merci de renseigner une date supérieure au {beginDateMin.ToShortDateString()}";
                         if (interCommission_normal0_msg1_no2 == 1)
-                            return rtrn + ", ou contacter directement la structure souhaitée.";
+                            return message + ", ou contacter directement la structure souhaitée.";
                         else
-                            return rtrn + ".";
+                            return message + ".";
                     }
                     break;
                 case NurseryPreRegItem.NurseryPreRegItem_Key.RespWork:
@@ -206,9 +206,9 @@ namespace wPostGet_All
                     if (string.IsNullOrEmpty(RespWorkTown))
                         return preRegQuestion.ErrorMsg;
                     //Test si on a l'id ville de l'autocompletion ou le nom, si le nom on va chercher l'id correspondant
-                    var cpn = await RespWorkTown.CityCodeCityNameGetBy(RespWorkTownStr);
-                    RespWorkTown = cpn[0];
-                    RespWorkTownStr = cpn[1];
+                    var respTown = await RespWorkTown.CityCodeCityNameGetBy(RespWorkTownStr);
+                    RespWorkTown = respTown[0];
+                    RespWorkTownStr = respTown[1];
                     break;
                 case NurseryPreRegItem.NurseryPreRegItem_Key.Conj:
                     if (Conj == NonOui.Non)
@@ -240,9 +240,9 @@ namespace wPostGet_All
                     if (string.IsNullOrEmpty(ConjWorkTownStr))
                         return preRegQuestion.ErrorMsg;
                     //Test si on a l'id ville de l'autocompletion ou le nom, si le nom on va chercher l'id correspondant
-                    var cpn2 = await ConjWorkTown.CityCodeCityNameGetBy(ConjWorkTownStr);
-                    ConjWorkTown = cpn2[0];
-                    ConjWorkTownStr = cpn2[1];
+                    var conjTown = await ConjWorkTown.CityCodeCityNameGetBy(ConjWorkTownStr);
+                    ConjWorkTown = conjTown[0];
+                    ConjWorkTownStr = conjTown[1];
                     break;
                 case NurseryPreRegItem.NurseryPreRegItem_Key.OtherChildInTerritory:
                 case NurseryPreRegItem.NurseryPreRegItem_Key.OtherChildInSameStruc:
