@@ -175,7 +175,7 @@ namespace wPostGet_All
         {
             get
             {
-                int i = (int)(DDayIndex / 2.0);
+                int i = DDayIndex / 2;
                 if (CheckValues == null || i >= CheckValues.Length)
                     return string.Empty;
 
@@ -232,8 +232,8 @@ namespace wPostGet_All
         {
             get
             {
-                int i = (int)(DDayIndex / 2.0);
-                int j = (int)(OpenDayIndex/ 2.0);
+                int i = DDayIndex / 2;
+                int j = OpenDayIndex / 2;
                 if (Anos == null || i >= Anos.Length)
                     return string.Empty;
 

@@ -121,7 +121,7 @@ public class FamilyProfile_Child_HealthJson : ICloneable
 		if (ShouldSerializePAI()) val = val + "PAI : " + Html(PAI) + "<br />";
 		if (ShouldSerializeHealthPb()) val = val + "Difficultés de santé : " + Html(HealthPb) + "<br />";
 		if (ShouldSerializeNumSecSoc()) val = val + "Numéro de sécurité sociale : " + Html(NumSecSoc) + "<br />";
-		if (ShouldSerializeEquipment()) val = val + "Equipement(s) : " + Html(Equipment.ToString()) + "<br />";
+		if (ShouldSerializeEquipment()) val = val + "Equipement(s) : " + Html(Equipment) + "<br />";
 		return val;
 	}
 
@@ -271,6 +271,6 @@ public class AllergyPbSol : ICloneable
 	[XmlAttribute("Sol"), JsonPropertyName("Sol")] public string Solution { get; set; } = "";
 
 	public AllergyPbSol Clone() => (AllergyPbSol)MemberwiseClone();
-	object ICloneable.Clone() => (AllergyPbSol)MemberwiseClone();
+	object ICloneable.Clone() => MemberwiseClone();
 	public override string ToString() => Pb + " => " + Solution;
 }

@@ -163,8 +163,7 @@ namespace wPostGet_All
         {
             var result = new List<T>() { (T)this };
 
-            var children = Children;
-            foreach (var child in children ?? Enumerable.Empty<T>())
+            foreach (var child in Children ?? Enumerable.Empty<T>())
             {
                 result.AddRange(child.NodeWithChildren());
             }
@@ -254,18 +253,17 @@ namespace wPostGet_All
         /// </summary>
         public static T? FindNodeFromId(int NodeId, List<T> RootNodes)
         {
-            var aNodes = RootNodes;
-            foreach (var aNode in aNodes ?? Enumerable.Empty<T>())
+            foreach (var aNode in RootNodes ?? Enumerable.Empty<T>())
             {
                 if (aNode.Id == NodeId) return aNode;
-                List<T> lchild = new List<T>();
+                List<T> children = new List<T>();
 
-                foreach (var child in aNode.Children) lchild.Add(child);
+                foreach (var child in aNode.Children) children.Add(child);
 
-                if (lchild.Count > 0)
+                if (children.Count > 0)
                 {
-                    T rep = FindNodeFromId(NodeId, lchild);
-                    if (rep != null) return rep;
+                    T found = FindNodeFromId(NodeId, children);
+                    if (found != null) return found;
                 }
 
             }
