@@ -34,7 +34,7 @@ namespace wPostGet_All
 
     /// <summary>
     /// Bit flags for daily slots; each combined value is an OR of the single slots, for example
-    /// AMPM = 1 | 4 = 5.
+    /// AMPM = AM | PM = 5.
     /// </summary>
     public enum PathType
     {
@@ -59,25 +59,25 @@ namespace wPostGet_All
         /// Any new combined value must OR existing bits, with a label matching those bits.
         /// </summary>
         [Description("L/M/Me/J/V Matin, Mercredi midi")]
-        AMN = 1 | 2,
+        AMN = AM | N,
 
         [Description("L/M/Me/J/V Matin, L/M/J/V Après-midi")]
-        AMPM = 1 | 4,
+        AMPM = AM | PM,
 
         [Description("L/M/J/V Après-midi, Mercredi midi")]
-        NPM = 2 | 4,
+        NPM = N | PM,
 
         [Description("L/M/Me/J/V Matin, L/M/J/V Après-midi, Mercredi midi")]
-        AMNPM = 1 | 2 | 4,
+        AMNPM = AM | N | PM,
 
         [Description("L/M/Me/J/V Matin (2 fois), L/M/J/V Après-midi, Mercredi midi")]
-        AMAM2NPM = 1 | 2 | 4 | 8,
+        AMAM2NPM = AM | N | PM | AM2,
 
         [Description("L/M/Me/J/V Matin, L/M/J/V Après-midi (2 fois), Mercredi midi")]
-        AMNPMPM2 = 1 | 2 | 4 | 16,
+        AMNPMPM2 = AM | N | PM | PM2,
 
         [Description("L/M/Me/J/V Matin (2 fois), L/M/J/V Après-midi (2 fois), Mercredi midi")]
-        AMAM2NPMPM2 = 1 | 2 | 4 | 8 | 16,
+        AMAM2NPMPM2 = AM | N | PM | AM2 | PM2,
     }
     /// <summary>
     /// Label "(choix)" on None is the prompt shown before a school type is chosen.
