@@ -49,7 +49,7 @@ namespace wPostGet_All
         {
             var s = "";
 
-            if (Restrict != 0)
+            if (Restrict != FoodRestriction.Normal)
                 s = Restrict.GetDescription();
 
             if (!String.IsNullOrWhiteSpace(Spec))
@@ -66,7 +66,7 @@ namespace wPostGet_All
             // "not validated" notice.
             if (ValidatedByFamily == NonOui.Non) return "";
 
-            if (Restrict != 0)
+            if (Restrict != FoodRestriction.Normal)
                 s += ("Restriction alimentaires : " + Restrict.GetDescription() + "<br />");
 
             if (String.IsNullOrWhiteSpace(Spec) == false)
