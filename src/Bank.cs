@@ -334,7 +334,7 @@ public static class Bank
                 return "Le paiement n'a pas été validé lors de la transaction avec le service de télépaiement<br />Si vous pensez que la transaction aurait dû aboutir, merci de nous contacter en nous précisant<br /> - la date et l'heure de la transaction,<br /> - le montant,<br /> - l'erreur rencontrée sur le site de la banque.";
             default:
                 return bankCode.ToString();
-        };
+        }
     }
 
     /// <summary>

@@ -164,8 +164,8 @@ namespace wPostGet_All
         {
             this.Id = id;
             this.Role = role;
-            this.Quality = quality; ;
-            this.Gender = gender; ;
+            this.Quality = quality;
+            this.Gender = gender;
             this.Name = name;
             this.Birthname = birthname;
             this.Firstname = firstname;
@@ -627,7 +627,7 @@ namespace wPostGet_All
         public List<AmiLite.Base_ObjTree> Sites { get; set; } = new List<Base_ObjTree>();
     }
 
-        public class Holiday_SiteJson
+    public class Holiday_SiteJson
     {
         public bool IsCamp { get; set; }
 

@@ -105,10 +105,10 @@ namespace wPostGet_All
 
 	public class Holiday_ActivityAndAgeRangeJson
 	{
-		#region constructors
+		#region properties
 		public Holiday_ActivityJson ActivityJson { get; set; }
 		public Holiday_AgeRangeJson AgeRangeJson { get; set; }
-		#endregion constructors
+		#endregion properties
 
 		#region methods
 
