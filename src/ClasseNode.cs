@@ -54,11 +54,11 @@ namespace wPostGet_All
         public int SumNbInClass()
         {
             int sum = 0;
-            var L = Children;
-            while (L.HasRows())
+            var level = Children;
+            while (level.HasRows())
             {
-                sum += L.Sum(x => x.NbInClass);
-                L = L.SelectMany(x => x.Children).ToList();
+                sum += level.Sum(x => x.NbInClass);
+                level = level.SelectMany(x => x.Children).ToList();
             }
             return sum;
         }
